@@ -19,33 +19,33 @@ namespace Dornetix.CompressionHelper
             // no bytes.
             compressStream.Position = 0;
 
-            Stream unpressStream;
+            Stream decompressStream;
             // Any value other than Def, including an undefined cast integer, is treated as GZip.
             switch (commpressType)
             {
                 case CompressType.Gzip:
                     // leaveOpen is true, so compressStream is closed separately below.
-                    unpressStream = new GZipStream(compressStream, CompressionMode.Decompress, true);
+                    decompressStream = new GZipStream(compressStream, CompressionMode.Decompress, true);
                     break;
                 case CompressType.Def:
-                    unpressStream = new DeflateStream(compressStream, CompressionMode.Decompress, true);
+                    decompressStream = new DeflateStream(compressStream, CompressionMode.Decompress, true);
                     break;
                 default:
-                    unpressStream = new GZipStream(compressStream, CompressionMode.Decompress, true);
+                    decompressStream = new GZipStream(compressStream, CompressionMode.Decompress, true);
                     break;
             }
             byte[] block = new byte[1024];
             MemoryStream targetStream = new MemoryStream();
             // Read may return fewer than 1024 bytes before the end; only a return of zero ends the
             // loop.
-            int len = unpressStream.Read(block, 0, block.Length);
+            int len = decompressStream.Read(block, 0, block.Length);
             while (len > 0)
             {
                 targetStream.Write(block, 0, len);
-                len = unpressStream.Read(block, 0, block.Length);
+                len = decompressStream.Read(block, 0, block.Length);
             }
-            unpressStream.Close();
-            unpressStream.Dispose();
+            decompressStream.Close();
+            decompressStream.Dispose();
             compressStream.Close();
             compressStream.Dispose();
 
